@@ -21,8 +21,8 @@ public static class Program
         return gameObject;
     }
 
-    static List<MonoBehaviour> scripts() =>
-        GameObject.scene.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList();
+    static List<T> active<T>() =>
+        GameObject.scene.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>()).ToList();
 
     // Methods are found by name, as the engine does.
     static void send(MonoBehaviour script, string name, params object[] args) =>
@@ -49,7 +49,7 @@ public static class Program
         add("wall", 0, -7.5f, 20, 1);
         add("leftGoal", -10, 0, 1, 14);
         add("rightGoal", 10, 0, 1, 14);
-        foreach (var script in scripts())
+        foreach (var script in active<MonoBehaviour>())
             send(script, "Start");
     }
 
@@ -67,10 +67,10 @@ public static class Program
 
     public static void step()
     {
-        foreach (var script in scripts())
+        foreach (var script in active<MonoBehaviour>())
             send(script, "FixedUpdate");
 
-        var colliders = GameObject.scene.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<Collider2D>()).ToList();
+        var colliders = active<Collider2D>();
         HashSet<(Collider2D, Collider2D)> now = new();
         for (int i = 0; i < colliders.Count; i++)
             for (int j = i + 1; j < colliders.Count; j++)
